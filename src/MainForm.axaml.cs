@@ -59,6 +59,8 @@ namespace TheSharpFontViewer
             }
             //Reloading Font Size
             Font_Size_ComboBox.SelectedIndex = AppSettings.FontSize;
+            //Reloading Test Text
+            Text_textBox.Text = AppSettings.TestText;
             return;
         }
 
