@@ -28,10 +28,14 @@ namespace TheSharpFontViewer
         /// </summary>
         private readonly Dictionary<string, FontFamily> FontCollection = new Dictionary<string, FontFamily>();//Name of Font , FontFamily
         /// <summary>
-        /// Keys are "folder#n", where n is the list count right after that item was added, e.g. the
-        /// third font from C:\Fonts gets "C:\Fonts#3".
+        /// Keys are "folder#n", where n counts every item added so far and never goes back down, e.g.
+        /// the third font listed, from C:\Fonts, gets "C:\Fonts#3".
         /// </summary>
         private readonly Dictionary<string, ListBoxItem> FolderCollection = new Dictionary<string, ListBoxItem>(); //Path of Font, Font
+        /// <summary>
+        /// Not lowered when a folder is removed, so a scan still running never repeats a key.
+        /// </summary>
+        private int AddedFontCount = 0;
 
         public MainForm()
         {
@@ -151,7 +155,10 @@ namespace TheSharpFontViewer
                     {
                         foreach (string addfol in objManageFolders.AddedFolders)
                         {
-                            AddFolder(addfol);
+                            // A folder added and deleted again in the same session is not
+                            // in the saved list, and is not scanned.
+                            if (AppSettings.Folders.Contains(addfol))
+                                AddFolder(addfol);
                         }
                     }
                 }
@@ -165,6 +172,7 @@ namespace TheSharpFontViewer
             // list order is not fixed.
             BackgroundWorker AddFolder_BackgroundWorker = new BackgroundWorker();
             AddFolder_BackgroundWorker.DoWork += AddFolder_BackgroundWorker_DoWork;
+            AddFolder_BackgroundWorker.RunWorkerCompleted += AddFolder_BackgroundWorker_RunWorkerCompleted;
             AddFolder_BackgroundWorker.RunWorkerAsync(path);
             return;
         }
@@ -200,6 +208,18 @@ namespace TheSharpFontViewer
                         }
                     }
                 }
+            }
+            return;
+        }
+        /// <summary>
+        /// Runs on the UI thread when a scan ends, and shows why a scan stopped early, as the
+        /// worker only stores the exception.
+        /// </summary>
+        private void AddFolder_BackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                MessageBox.Show(this, e.Error.Message, Title, MessageBoxButton.OK, MessageBoxImage.Warning);
             }
             return;
         }
@@ -249,7 +269,7 @@ namespace TheSharpFontViewer
                 {
                     FontCollection.Add(fontname, fontfamily);
                     Fonts_listBox.Items.Add(fontitem);
-                    FolderCollection.Add(path + '#' + Fonts_listBox.Items.Count, fontitem);//Not just adding, but for multiple items the number will Increment
+                    FolderCollection.Add(path + '#' + (++AddedFontCount), fontitem);//Not just adding, but for multiple items the number will Increment
                 }
                 return;
             }));
