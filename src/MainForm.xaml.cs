@@ -227,16 +227,15 @@ namespace TheSharpFontViewer
             StringCollection DeletedFontPaths = new StringCollection();
             foreach (KeyValuePair<string, ListBoxItem> FontPath in FolderCollection)
             {
-                string actualpath = FontPath.Key;//Gets font path, eg: C:\Windows\Fonts\Arial.ttf#1
-                string FontPathKeyName = FontPath.Key;//Duplicate of FontPath
+                string actualpath = FontPath.Key;//Gets the key, eg: C:\Windows\Fonts#1
                 // Cuts at the last '#' so a folder path that itself holds '#' is still matched
                 // whole.
-                actualpath = actualpath.Remove(actualpath.LastIndexOf('#'));//To remove # and asgnment
+                actualpath = actualpath.Remove(actualpath.LastIndexOf('#'));//To remove # and the number
                 if (actualpath == path)
                 {
                     FontCollection.Remove(FontPath.Value.Content.ToString());
                     Fonts_listBox.Items.Remove(FontPath.Value);
-                    DeletedFontPaths.Add(FontPathKeyName);
+                    DeletedFontPaths.Add(FontPath.Key);
                 }
             }
             // Keys are collected first because the dictionary cannot be changed while it is being
